@@ -1,0 +1,9 @@
+namespace SinProgressive;
+
+public class App : Application
+{
+	protected override Window CreateWindow(IActivationState activationState)
+	{
+		return new Window(new MainPage());
+	}
+}

@@ -1,0 +1,80 @@
+using MauiHost;
+using Microsoft.Maui.Controls;
+using Xunit;
+
+namespace SinProgressive.Tests;
+
+public class MainPageTests
+{
+	readonly MainPage page = (MainPage)Host.Start().Page;
+
+	string this[string name]
+	{
+		get => page.FindByName<Entry>(name).Text;
+		set => page.FindByName<Entry>(name).Text = value;
+	}
+
+	GraphicsDrawable Drawable => (GraphicsDrawable)page.FindByName<GraphicsView>("graphicsView").Drawable;
+
+	void Type(string depth = "10")
+	{
+		this["Depth"] = depth;
+		this["Hheight"] = "2";
+		this["Period"] = "8";
+		this["Eps"] = "0";
+	}
+
+	void Click(string button) => ((IButtonController)page.FindByName<Button>(button)).SendClicked();
+
+	void AssertResults()
+	{
+		Assert.Equal(["70.854", "0.089", "8.857", "7.174", "0.141"],
+			new[] { "Length", "Freq", "Velocity", "Group", "DL" }.Select(name => this[name]));
+	}
+
+	[Fact]
+	public void StartShowsMainPage()
+	{
+		Assert.IsType<MainPage>(Host.Start().Page);
+	}
+
+	[Fact]
+	public void PropertyShowsResultsAndStillFrame()
+	{
+		Type();
+		Click("Button1");
+		AssertResults();
+		Assert.Equal((10.0, 2.0, 8.0, 0.0, 0.0), (Drawable.d, Drawable.H, Drawable.T, Drawable.ep, Drawable.time));
+	}
+
+	[Fact]
+	public void ResetClearsFields()
+	{
+		Type();
+		Click("Button1");
+		Click("Button2");
+		Assert.All(new[] { "Depth", "Hheight", "Period", "Length", "Freq", "Velocity", "Group", "DL" },
+			name => Assert.True(string.IsNullOrWhiteSpace(this[name])));
+		Assert.Equal("0.0", this["Eps"]);
+	}
+
+	[Fact]
+	public async Task WaveShowsResultsAndAdvancesFrames()
+	{
+		Type();
+		Click("Button3");
+		AssertResults();
+		var first = Drawable;
+		Assert.Equal(0.0, first.time);
+		for (var waited = 0; Drawable == first && waited < 2000; waited += 50)
+			await Task.Delay(50);
+		Assert.Equal(8.0 / 16, Drawable.time);
+	}
+
+	[Fact]
+	public void BlankDepthThrows()
+	{
+		Type(depth: "");
+		Assert.Throws<FormatException>(() => Click("Button1"));
+	}
+}
