@@ -197,7 +197,7 @@ public class GraphicsDrawable : IDrawable
                 spd.GetVector(time, xx, zz);
                 cpt = spd.Vector;
                 int x2 = (int)Math.Round( (double) x + cpt.X * ratio);
-                int z2 = (int)Math.Round( (double) z + cpt.Y *ratio);
+                int z2 = (int)Math.Round( (double) z - cpt.Y *ratio);
                 g.DrawLine((float)x, (float)z, x2, z2);
             }
         }

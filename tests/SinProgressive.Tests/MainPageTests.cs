@@ -77,4 +77,14 @@ public class MainPageTests
 		Type(depth: "");
 		Assert.Throws<FormatException>(() => Click("Button1"));
 	}
+
+	[Fact]
+	public void VelocityArrowPointsUpWhereParticleRises()
+	{
+		Type();
+		Click("Button1");
+		using var frame = Host.Draw(page.FindByName<GraphicsView>("graphicsView"));
+		// Column 1 of the top row: the arrow from (140,116) goes up and to the right, to (152,104).
+		Assert.Equal(SkiaSharp.SKColors.Red, frame.GetPixel(149, 106));
+	}
 }
