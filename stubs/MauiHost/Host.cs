@@ -94,14 +94,7 @@ public static class Host
 
 	sealed class FontNamedSizes : IFontNamedSizeService
 	{
-		public double GetNamedSize(NamedSize size, Type targetElementType, bool useOldSizes) => size switch
-		{
-			NamedSize.Micro or NamedSize.Caption => 12,
-			NamedSize.Small => 14,
-			NamedSize.Medium or NamedSize.Body or NamedSize.Subtitle => 16,
-			NamedSize.Large => 22,
-			NamedSize.Title => 28,
-			_ => 14,
-		};
+		// The page names only Default; every name gets the default size.
+		public double GetNamedSize(NamedSize size, Type targetElementType, bool useOldSizes) => 14;
 	}
 }
