@@ -5,7 +5,7 @@ using Microsoft.Maui.Graphics;
 using System.Drawing;
 using System.Numerics;
 using System.Xml.Linq;
-using Point = System.Drawing.Point;
+using Point = Microsoft.Maui.Graphics.Point;
 
 /// <summary>
 /// Draws one frame: grid, orbit ellipses, surface profile, velocity arrows and particle positions
@@ -70,7 +70,7 @@ public class GraphicsDrawable : IDrawable
     public void Draw(ICanvas g, RectF dirtyRect)
     {
         // Converts the initial phase from degrees to radians before it reaches the solver.
-        ep = Math.PI * ep / 180;
+        double ep = Math.PI * this.ep / 180;
         Dispersion_Drawable spd = new Dispersion_Drawable();
         spd.SetParameter(d, T, H, ep);
         double k = spd.k;
@@ -133,8 +133,8 @@ public class GraphicsDrawable : IDrawable
                 // -5, -7.5, -10.
                 double zz = -j_yel * d / hlines;
                 spd.GetOvalTrace(zz);
-                // Point here is System.Drawing.Point with int coordinates, so each semi-axis
-                // arrives already rounded.
+                // Point here is Microsoft.Maui.Graphics.Point with double coordinates, so each
+                // semi-axis is rounded only once scaled to pixels.
                 cpt = spd.Cpt;
                 // AwayFromZero rounds 2.5 up to 3, where the default would give 2.
                 int cptX = (int)Math.Round( cpt.X * ratio , MidpointRounding.AwayFromZero);
@@ -169,9 +169,9 @@ public class GraphicsDrawable : IDrawable
         while (x_now <= ij_x2 + h_width)
         {
             x_next = x_now + 1;
-            spd.GetZ(time, x_now, ratioH, ratioV, T, k, H, ep);
+            spd.GetZ(time, x_now - ij_x2, ratioH, ratioV, T, k, H, ep);
             retZ_now = spd.retZ;
-            spd.GetZ(time, x_next, ratioH, ratioV, T, k, H, ep);
+            spd.GetZ(time, x_next - ij_x2, ratioH, ratioV, T, k, H, ep);
             retZ_next = spd.retZ;
             // Screen y grows downward, so elevation is subtracted from the still-water line at
             // h_hvoid.
@@ -226,7 +226,7 @@ public class GraphicsDrawable : IDrawable
 
     /// <summary>
     /// SetParameter must run first: GetPos, GetVector and GetOvalTrace read k, d, H and T from
-    /// these fields.
+    /// these fields, and GetPos and GetVector read ep too.
     /// </summary>
     public class  Dispersion_Drawable
     {
@@ -332,10 +332,10 @@ public class GraphicsDrawable : IDrawable
             double coshkd = Math.Sinh(kdd);
             // Orbit displacement amplitudes are a·cosh(k(z+d))/sinh(kd) horizontally and
             // a·sinh(k(z+d))/sinh(kd) vertically.
-            double Px = -H / 2 * zz2 / coshkd * Math.Sin(xx - w);
-            double Pz = H / 2 * xx2 / coshkd * Math.Cos(xx - w);
-            int Pxx = (int)Math.Round(Px);
-            int Pzz = (int)Math.Round(Pz);
+            double Px = -H / 2 * zz2 / coshkd * Math.Sin(xx - w + ep);
+            double Pz = H / 2 * xx2 / coshkd * Math.Cos(xx - w + ep);
+            double Pxx = Px;
+            double Pzz = Pz;
             retPos.X = Pxx; retPos.Y = Pzz;       //position.x position.z
         }
         public void GetVector(double time, double x, double z)
@@ -345,7 +345,7 @@ public class GraphicsDrawable : IDrawable
             double SinhBA = 0;
             double ArrowXX = 0;
             double ArrowZZ = 0;
-            int Ax = 0; int Az = 0; double w = 0;
+            double Ax = 0; double Az = 0; double w = 0;
             w = 2 * Math.PI;
             double kdd = k * d;
             double zz = k * z;
@@ -354,10 +354,10 @@ public class GraphicsDrawable : IDrawable
             CoshF = Math.Cosh(zz + kdd);
             SinhF = Math.Sinh(zz + kdd);
             SinhBA = Math.Sinh(kdd);
-            ArrowXX = avT * CoshF / SinhBA * Math.Cos(k * x - w / T * time);
-            ArrowZZ = avT * SinhF / SinhBA * Math.Sin(k * x - w / T * time);
-            Ax = (int)Math.Round(ArrowXX);
-            Az = (int)Math.Round(ArrowZZ);
+            ArrowXX = avT * CoshF / SinhBA * Math.Cos(k * x - w / T * time + ep);
+            ArrowZZ = avT * SinhF / SinhBA * Math.Sin(k * x - w / T * time + ep);
+            Ax = ArrowXX;
+            Az = ArrowZZ;
             Vector.X = Ax; Vector.Y = Az;       //position.x position.z
         }
 
@@ -370,8 +370,8 @@ public class GraphicsDrawable : IDrawable
             double sinh_kd = Math.Sinh(kd);
             double FF1 = H / 2 * (cosh_kdd / sinh_kd);
             double FF2 = H / 2 * (sinh_kdd / sinh_kd);
-            int CC1 = (int)Math.Round(FF1, MidpointRounding.AwayFromZero);
-            int CC2 = (int)Math.Round(FF2, MidpointRounding.AwayFromZero);
+            double CC1 = FF1;
+            double CC2 = FF2;
             Cpt.X = CC1; Cpt.Y = CC2;
         }
     }

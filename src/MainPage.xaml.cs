@@ -3,6 +3,7 @@ namespace SinProgressive;
 public partial class MainPage : ContentPage
 { 
     public double k, L, C, Cg, dt, d, T, H, ep,time;
+    int waves;
     
 	public MainPage()
 	{
@@ -33,6 +34,7 @@ public partial class MainPage : ContentPage
         double ep = double.Parse(Eps.Text);
         ep = Math.PI* ep/180.0;//degree to radian 
         dis.SetParameter(d, T, H, ep);
+        waves++;
         Freq.Text =dis.k.ToString("f3");
         Length.Text = dis.L.ToString("f3");
         Velocity.Text = dis.C.ToString("f3");
@@ -78,16 +80,17 @@ public partial class MainPage : ContentPage
         double time = 0;
         int phase = 16;
         dt = T / phase;
-        // The loop never ends; as the page notes, the animation stops only when the window closes.
-        // Each 400 ms frame advances the wave by dt.
-        for (int c = 0; ; c++)
+        // The loop draws the values parsed above, ep back in degrees, until the window closes or Wave
+        // or Property is clicked again. Each 400 ms frame advances the wave by dt.
+        int wave = ++waves;
+        for (int c = 0; wave == waves; c++)
         {
             var drawable = new GraphicsDrawable
             {
-                d=double.Parse(Depth.Text),
-                T = double.Parse(Period.Text),
-                H = double.Parse(Hheight.Text),
-                ep = double.Parse(Eps.Text),
+                d=d,
+                T = T,
+                H = H,
+                ep = ep * 180.0 / Math.PI,
                 time = time
             };
         graphicsView.Drawable = drawable;

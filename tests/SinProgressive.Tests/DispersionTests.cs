@@ -20,4 +20,20 @@ public class DispersionTests
 			Assert.Equal(2 * Math.PI / k, L, 1e-9);
 		}
 	}
+
+	[Fact]
+	public void DrawableMotionKeepsFractionsAndPhase()
+	{
+		var wave = new GraphicsDrawable.Dispersion_Drawable();
+		wave.SetParameter(10, 8, 2, Math.PI / 2);
+		var kd = wave.k * 10;
+		wave.GetOvalTrace(-5);
+		Assert.Equal(Math.Sinh(kd / 2) / Math.Sinh(kd), wave.Cpt.Y, 1e-9);
+		wave.GetPos(0, 0, 0);
+		Assert.Equal(-1 / Math.Tanh(kd), wave.retPos.X, 1e-9);
+		Assert.Equal(0, wave.retPos.Y, 1e-9);
+		wave.GetVector(0, 0, 0);
+		Assert.Equal(0, wave.Vector.X, 1e-9);
+		Assert.Equal(Math.PI / 4, wave.Vector.Y, 1e-9);
+	}
 }

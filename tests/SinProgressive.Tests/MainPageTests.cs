@@ -14,7 +14,9 @@ public class MainPageTests
 		set => page.FindByName<Entry>(name).Text = value;
 	}
 
-	GraphicsDrawable Drawable => (GraphicsDrawable)page.FindByName<GraphicsView>("graphicsView").Drawable;
+	GraphicsView View => page.FindByName<GraphicsView>("graphicsView");
+
+	GraphicsDrawable Drawable => (GraphicsDrawable)View.Drawable;
 
 	void Type(string depth = "10")
 	{
@@ -61,14 +63,29 @@ public class MainPageTests
 	[Fact]
 	public async Task WaveShowsResultsAndAdvancesFrames()
 	{
+		var times = new List<double>();
+		View.PropertyChanged += (_, e) =>
+		{
+			if (e.PropertyName == nameof(GraphicsView.Drawable))
+				lock (times) times.Add(Drawable.time);
+		};
+		async Task Frames(int count)
+		{
+			for (var waited = 0; times.Count < count && waited < 2000; waited += 50)
+				await Task.Delay(50);
+		}
 		Type();
 		Click("Button3");
 		AssertResults();
-		var first = Drawable;
-		Assert.Equal(0.0, first.time);
-		for (var waited = 0; Drawable == first && waited < 2000; waited += 50)
-			await Task.Delay(50);
-		Assert.Equal(8.0 / 16, Drawable.time);
+		// A second click replaces the first loop, Reset leaves the loop running and Property stops it.
+		Click("Button3");
+		await Frames(3);
+		Click("Button2");
+		await Frames(4);
+		Type();
+		Click("Button1");
+		await Task.Delay(600);
+		Assert.Equal([0, 0, 8.0 / 16, 8.0 / 8, 0], times);
 	}
 
 	[Fact]
@@ -83,8 +100,21 @@ public class MainPageTests
 	{
 		Type();
 		Click("Button1");
-		using var frame = Host.Draw(page.FindByName<GraphicsView>("graphicsView"));
-		// Column 1 of the top row: the arrow from (140,116) goes up and to the right, to (152,104).
-		Assert.Equal(SkiaSharp.SKColors.Red, frame.GetPixel(149, 106));
+		using var frame = Host.Draw(View);
+		// Column 1 of the top row: the arrow from (140,116) goes up and to the right, to (149,110).
+		Assert.Equal(SkiaSharp.SKColors.Red, frame.GetPixel(146, 111));
+	}
+
+	[Fact]
+	public void RedrawKeepsPhaseAndSurfaceOnGridColumns()
+	{
+		Type();
+		this["Eps"] = "90";
+		Click("Button1");
+		using var frame = Host.Draw(View);
+		using var again = Host.Draw(View);
+		Assert.Equal(frame.Bytes, again.Bytes);
+		// Column 4 (x=440) is half a wavelength in: with Eps=90 the surface crosses still water there.
+		Assert.Equal(SkiaSharp.SKColors.Black, frame.GetPixel(430, 117));
 	}
 }
