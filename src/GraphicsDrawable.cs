@@ -85,14 +85,14 @@ public class GraphicsDrawable : IDrawable
     
         // With 800x350 pixels, 8 columns and 4 rows, this gives x_div=100, z_div=58, h_hvoid=116
         // and h_real=234.
-        int x_div = (int)Math.Round((double)h_width / (double)vlines);
-        int h_hvoid = 2 * (int)Math.Round((double)h_height / (double)(hlines + 2));
+        int x_div = (int)Math.Round((double)h_width / vlines);
+        int h_hvoid = 2 * (int)Math.Round((double)h_height / (hlines + 2));
         
         int h_real = h_height - h_hvoid;
-        int z_div = (int)Math.Round((double)h_height / (double)(hlines + 2));
+        int z_div = (int)Math.Round((double)h_height / (hlines + 2));
         // The 800-pixel width spans exactly one wavelength.
-        double ratioH = (double)L / (double)h_width;
-        double ratioV = (double)h_real / (double)d / 2;
+        double ratioH = L / h_width;
+        double ratioV = h_real / d / 2;
         double ratio = ratioV;
         int ij = 20;
         // Grid columns start at ij_x2, 40 pixels from the left edge.
@@ -107,18 +107,18 @@ public class GraphicsDrawable : IDrawable
         for (int i = 0; i <= vlines; i++)
         {
             g.DrawLine(
-            (float)(ij_x2 + i * x_div),
-            (float)(h_hvoid),
-            (float)(ij_x2 + i * x_div),
-            (float)(h_height));
+            ij_x2 + i * x_div,
+            h_hvoid,
+            ij_x2 + i * x_div,
+            h_height);
         }
         for (int j = 0; j <= hlines; j++)
         {
             g.DrawLine(
-                (float)(ij_x2),
-                (float)(h_hvoid + j * z_div),
-                (float)(ij_x2 + h_width),
-                (float)(h_hvoid + j * z_div));
+                ij_x2,
+                h_hvoid + j * z_div,
+                ij_x2 + h_width,
+                h_hvoid + j * z_div);
         }
 
         g.StrokeColor = Colors.Yellow;
@@ -177,7 +177,7 @@ public class GraphicsDrawable : IDrawable
             // h_hvoid.
             z_now = h_hvoid - retZ_now;
             z_next = h_hvoid - retZ_next;
-            g.DrawLine((float)x_now, (float)z_now, (float)x_next, (float)z_next);
+            g.DrawLine(x_now, z_now, x_next, z_next);
             x_now++;
         }
 
@@ -196,9 +196,9 @@ public class GraphicsDrawable : IDrawable
                 double xx = i_vec * L / vlines;
                 spd.GetVector(time, xx, zz);
                 cpt = spd.Vector;
-                int x2 = (int)Math.Round( (double) x + cpt.X * ratio);
-                int z2 = (int)Math.Round( (double) z - cpt.Y *ratio);
-                g.DrawLine((float)x, (float)z, x2, z2);
+                int x2 = (int)Math.Round( x + cpt.X * ratio);
+                int z2 = (int)Math.Round( z - cpt.Y *ratio);
+                g.DrawLine(x, z, x2, z2);
             }
         }
 
@@ -216,10 +216,10 @@ public class GraphicsDrawable : IDrawable
                 double xx = i_par * L / vlines;
                 spd.GetPos(time, xx, zz);
                 pt = spd.retPos;
-                int x1 = (int)Math.Round( (double) x + pt.X * ratio);
+                int x1 = (int)Math.Round( x + pt.X * ratio);
                 // Upward displacement is subtracted because screen y grows downward.
-                int z1 = (int)Math.Round( (double) z - pt.Y * ratio);
-                g.DrawEllipse((float)x1, (float)z1, (float)dot, (float)dot);
+                int z1 = (int)Math.Round( z - pt.Y * ratio);
+                g.DrawEllipse(x1, z1, dot, dot);
             }
         }
     }
