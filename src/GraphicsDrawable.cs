@@ -75,8 +75,6 @@ public class GraphicsDrawable : IDrawable
         spd.SetParameter(d, T, H, ep);
         double k = spd.k;
         double L = spd.L;
-        double C = spd.C;
-        double Cg = spd.Cg;
         screenH = 350;
         screenW = 800;
 
@@ -334,9 +332,7 @@ public class GraphicsDrawable : IDrawable
             // a·sinh(k(z+d))/sinh(kd) vertically.
             double Px = -H / 2 * zz2 / coshkd * Math.Sin(xx - w + ep);
             double Pz = H / 2 * xx2 / coshkd * Math.Cos(xx - w + ep);
-            double Pxx = Px;
-            double Pzz = Pz;
-            retPos.X = Pxx; retPos.Y = Pzz;       //position.x position.z
+            retPos.X = Px; retPos.Y = Pz;       //position.x position.z
         }
         public void GetVector(double time, double x, double z)
         {
@@ -345,7 +341,7 @@ public class GraphicsDrawable : IDrawable
             double SinhBA = 0;
             double ArrowXX = 0;
             double ArrowZZ = 0;
-            double Ax = 0; double Az = 0; double w = 0;
+            double w = 0;
             w = 2 * Math.PI;
             double kdd = k * d;
             double zz = k * z;
@@ -356,9 +352,7 @@ public class GraphicsDrawable : IDrawable
             SinhBA = Math.Sinh(kdd);
             ArrowXX = avT * CoshF / SinhBA * Math.Cos(k * x - w / T * time + ep);
             ArrowZZ = avT * SinhF / SinhBA * Math.Sin(k * x - w / T * time + ep);
-            Ax = ArrowXX;
-            Az = ArrowZZ;
-            Vector.X = Ax; Vector.Y = Az;       //position.x position.z
+            Vector.X = ArrowXX; Vector.Y = ArrowZZ;       //position.x position.z
         }
 
         public void GetOvalTrace(double z)
@@ -370,9 +364,7 @@ public class GraphicsDrawable : IDrawable
             double sinh_kd = Math.Sinh(kd);
             double FF1 = H / 2 * (cosh_kdd / sinh_kd);
             double FF2 = H / 2 * (sinh_kdd / sinh_kd);
-            double CC1 = FF1;
-            double CC2 = FF2;
-            Cpt.X = CC1; Cpt.Y = CC2;
+            Cpt.X = FF1; Cpt.Y = FF2;
         }
     }
 

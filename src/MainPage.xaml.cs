@@ -40,7 +40,6 @@ public partial class MainPage : ContentPage
         Velocity.Text = dis.C.ToString("f3");
         Group.Text = dis.Cg.ToString("f3");
         DL.Text = (d / dis.L).ToString("f3");
-        double k = dis.k, L = dis.L, C = dis.C, Cg = dis.Cg;
        
         double time = 0;
         int phase = 16;
@@ -75,7 +74,6 @@ public partial class MainPage : ContentPage
         Velocity.Text = dis.C.ToString("f3");
         Group.Text = dis.Cg.ToString("f3");
         DL.Text = (d/dis.L).ToString("f3");
-        double k = dis.k, L = dis.L, C = dis.C, Cg = dis.Cg;
 
         double time = 0;
         int phase = 16;
@@ -83,7 +81,7 @@ public partial class MainPage : ContentPage
         // The loop draws the values parsed above, ep back in degrees, until the window closes or Wave
         // or Property is clicked again. Each 400 ms frame advances the wave by dt.
         int wave = ++waves;
-        for (int c = 0; wave == waves; c++)
+        while (wave == waves)
         {
             var drawable = new GraphicsDrawable
             {
