@@ -324,14 +324,14 @@ public class GraphicsDrawable : IDrawable
             kdd = k * d;
             zz = k * z;
             xx = k * x;
-            double w = 2 * Math.PI / T * time;
-            double zz2 = Math.Cosh(zz + kdd);
-            double xx2 = Math.Sinh(zz + kdd);
-            double coshkd = Math.Sinh(kdd);
+            double wt = 2 * Math.PI / T * time;
+            double coshkzd = Math.Cosh(zz + kdd);
+            double sinhkzd = Math.Sinh(zz + kdd);
+            double sinhkd = Math.Sinh(kdd);
             // Orbit displacement amplitudes are a·cosh(k(z+d))/sinh(kd) horizontally and
             // a·sinh(k(z+d))/sinh(kd) vertically.
-            double Px = -H / 2 * zz2 / coshkd * Math.Sin(xx - w + ep);
-            double Pz = H / 2 * xx2 / coshkd * Math.Cos(xx - w + ep);
+            double Px = -H / 2 * coshkzd / sinhkd * Math.Sin(xx - wt + ep);
+            double Pz = H / 2 * sinhkzd / sinhkd * Math.Cos(xx - wt + ep);
             retPos.X = Px; retPos.Y = Pz;       //position.x position.z
         }
         public void GetVector(double time, double x, double z)
